@@ -26,6 +26,9 @@ namespace UnityEngine {
         public override int GetHashCode() {
             return base.GetHashCode();
         }
+        public override string ToString() {
+            return name + " (" + GetType().FullName + ")";
+        }
 
         /// <summary>
         /// The object goes at the end of the frame.
