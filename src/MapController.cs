@@ -796,11 +796,11 @@ public class MapController : MonoBehaviour
                         }
                     }
                 }
+            }
                 connectPoints.Clear();
                 item1 = null;
                 item2 = null;
                 red1.SetActive(false);
-            }     
         }
     }
     public void nonInterable(){

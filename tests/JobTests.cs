@@ -49,10 +49,10 @@ public class JobTests {
     public void TwoEqualTilesJoinedByAPathGo() {
         Play.Begin();
         Play.Run("click play", "click level1");
-        var row = Play.Board().Where(c => c.Key.y == 1).GroupBy(c => c.Value).First(g => g.Count() > 1).Select(c => c.Key).ToList();
-        Play.Run("tile " + row[0].x + " 1", "tile " + row[1].x + " 1");
-        Assert.Null(Program.Tile(row[0].x, 1));
-        Assert.Null(Program.Tile(row[1].x, 1));
+        var (a, b) = Play.RowOnePair();
+        Play.Run("tile " + a.x + " 1", "tile " + b.x + " 1");
+        Assert.Null(Program.Tile(a.x, 1));
+        Assert.Null(Program.Tile(b.x, 1));
         Assert.Equal("Score : 20", Play.Text("score"));
         string[] lines = { "lineRenderA", "lineRenderB", "lineRenderC" };
         Assert.All(lines, line => Assert.True(Play.Get(line).GetComponent<LineRenderer>().enabled));

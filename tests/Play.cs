@@ -56,6 +56,14 @@ static class Play {
     }
 
     /// <summary>
+    /// Two equal tiles in row 1, which a path over the border joins.
+    /// </summary>
+    public static ((int x, int y) a, (int x, int y) b) RowOnePair() {
+        var cells = Board().Where(c => c.Key.y == 1).GroupBy(c => c.Value).First(g => g.Count() > 1).Select(c => c.Key).ToList();
+        return (cells[0], cells[1]);
+    }
+
+    /// <summary>
     /// A click on a tile, in a frame of no length, so that trying pairs costs no game time.
     /// </summary>
     public static void Tap(int x, int y) {

@@ -50,6 +50,19 @@ public class RuleTests {
         Assert.Equal("Score : 80", Play.Text("score"));
     }
 
+    [Fact]
+    public void ClickingTheSelectedTileAgainClearsTheSelection() {
+        Play.Begin();
+        Play.Run("click play", "click level1");
+        var (a, b) = Play.RowOnePair();
+        Play.Run("tile " + a.x + " 1", "tile " + a.x + " 1");
+        Assert.False(Play.Shows("red1"));
+        Play.Run("tile " + a.x + " 1", "tile " + b.x + " 1");
+        Assert.Null(Program.Tile(a.x, 1));
+        Assert.Null(Program.Tile(b.x, 1));
+        Assert.Equal("Score : 20", Play.Text("score"));
+    }
+
     /// <summary>
     /// True when every tile has a tile in the cell that the pull (dx, dy) moves it to, between the
     /// columns from and to.
