@@ -84,7 +84,7 @@ namespace UnityEngine {
             }
             clicked = null;
             List<MonoBehaviour> scripts = objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
-            foreach (MonoBehaviour script in scripts.Where(Live).Where(s => !s.started).ToList()) {
+            foreach (MonoBehaviour script in scripts.Where(s => !s.started && Live(s)).ToList()) {
                 script.started = true;
                 Call(script, "Start");
             }
