@@ -126,6 +126,7 @@ public static class Program {
         if (Host.scene == 1) {
             screen.AppendLine("time: " + Host.Objects.Select(o => o.GetComponent<Timer>()).First(t => t != null).timeLeft + " s");
             GameObject mark = GameObject.Find("red1");
+            List<TouchHandle> tiles = Tiles();
             screen.Append("   ");
             for (int x = 1; x <= 14; x++) {
                 screen.Append(x.ToString().PadLeft(3) + " ");
@@ -133,7 +134,7 @@ public static class Program {
             for (int y = 1; y <= 8; y++) {
                 screen.Append("\n" + y.ToString().PadLeft(2) + " ");
                 for (int x = 1; x <= 14; x++) {
-                    TouchHandle tile = Tile(x, y);
+                    TouchHandle tile = tiles.FirstOrDefault(t => t.x == x && t.y == y);
                     string number = tile == null ? "." : tile.GetComponent<SpriteRenderer>().sprite.name;
                     bool marked = mark != null && tile != null && Cell(mark.transform.position) == Cell(tile.transform.position);
                     screen.Append(marked ? "[" + number.PadLeft(2) + "]" : " " + number.PadLeft(2) + " ");
