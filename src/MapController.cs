@@ -998,10 +998,8 @@ public class MapController : MonoBehaviour
         int ctrlx1 = 0;
         int ctrly1 = 0;
 
-        // Bounds stop at ROWs-2 and COLs-2, so the last interior row and column are never the
-        // starting cell, though they can still be picked as the random partner.
-        for(int i= 1 ; i<ROWs-2 ; i++){ //Hàng
-            for(int j = 1 ; j < COLs-2 ; j++){ ///Cột
+        for(int i= 1 ; i<ROWs-1 ; i++){ //Hàng
+            for(int j = 1 ; j < COLs-1 ; j++){ ///Cột
                 if(logic[j,i]==true){
                     do{
                         ctrlx1 = Random.Range(1,COLs-1);
@@ -1164,8 +1162,8 @@ public class MapController : MonoBehaviour
     // Update is called once per frame
     void Update(){
        scoreText.GetComponent<Text>().text =  "Score : " + score;
-       // The space key calls youWin right away.
-       if(Input.GetKeyDown("space")){
+       // In a development build the space key calls youWin right away while the round runs.
+       if(Debug.isDebugBuild && timeControler.activeSelf && Input.GetKeyDown("space")){
             youWin();
        }
     }

@@ -64,8 +64,15 @@ public class JobTests {
     public void ClearingTheBoardWinsWithATimeBonus() {
         Play.Begin();
         Play.Run("click play", "click level1", "wait 3");
+        // A player's build does not win on the space key.
+        UnityEngine.Debug.isDebugBuild = false;
+        Play.Run("key space");
+        Assert.False(Play.Shows("win"));
+        UnityEngine.Debug.isDebugBuild = true;
         Play.ClearBoard();
         Assert.True(Play.Shows("win"));
+        // Once the round is won, the space key adds no second bonus.
+        Play.Run("key space");
         // 56 pairs of 20, and 297 s left gives 7 * 30.
         Assert.Equal("1330", Play.Text("youWinScore"));
         Assert.Equal("LEVEL1", Play.Sprite("level"));

@@ -14,9 +14,11 @@ using Xunit;
 /// </summary>
 static class Play {
     /// <summary>
-    /// A first run, with only the given progress saved; the boards are the same on every run.
+    /// A first run, with only the given progress saved; the boards are the same on every run. It
+    /// plays as a development build, where the space key wins a level at once.
     /// </summary>
     public static void Begin(params (string key, int value)[] saved) {
+        UnityEngine.Debug.isDebugBuild = true;
         PlayerPrefs.DeleteAll();
         foreach ((string key, int value) in saved) {
             PlayerPrefs.SetInt(key, value);

@@ -90,6 +90,11 @@ namespace UnityEngine {
     }
 
     public static class Debug {
+        /// <summary>
+        /// False, as in a player's build; a test sets it to play as a development build.
+        /// </summary>
+        public static bool isDebugBuild;
+
         public static void Log(object message) {
             Console.WriteLine(message);
         }
