@@ -563,10 +563,10 @@ public class MapController : MonoBehaviour
                 for(int couter = (int)(index1-temp).y ; couter >= 1 ;couter--  ){   ///Từ couter đến hàng cuối đếm ngược
                     if(logic[(int)index1.x,couter]==true){
                         changeGameObject(index1 , new Vector2(index1.x,couter));
-                        firstCal = (int)couter;
+                        firstCal = couter;
                         break;
                     }else{
-                        firstCal = (int)couter;
+                        firstCal = couter;
                     }
                 }
             index1 = index1 - temp;
@@ -583,10 +583,10 @@ public class MapController : MonoBehaviour
                 for(int couter = (int)(index1-temp).y ; couter <= (ROWs-2) ;couter++  ){   ///Từ couter đến hàng cuối
                     if(logic[(int)index1.x,couter]==true){
                         changeGameObject(index1 , new Vector2(index1.x,couter));
-                        firstCal = (int)couter;
+                        firstCal = couter;
                         break;
                     }else{
-                        firstCal = (int)couter;
+                        firstCal = couter;
                     }
                 }
             index1 = index1 - temp;
@@ -603,10 +603,10 @@ public class MapController : MonoBehaviour
                 for(int couter = (int)(index1-temp).x ; couter >= 1 ;couter--  ){   ///Từ couter đến hàng đầu
                     if(logic[couter,(int)index1.y]==true){
                         changeGameObject(index1 , new Vector2(couter,index1.y));
-                        firstCal = (int)couter;
+                        firstCal = couter;
                         break;
                     }else{
-                        firstCal = (int)couter;
+                        firstCal = couter;
                     }
                 }
             index1 = index1 - temp;
@@ -623,10 +623,10 @@ public class MapController : MonoBehaviour
                 for(int couter = (int)(index1-temp).x ; couter <= (COLs-2) ;couter++  ){   ///Từ couter đến hàng cuối
                     if(logic[couter,(int)index1.y]==true){
                         changeGameObject(index1 , new Vector2(couter,index1.y));
-                        firstCal = (int)couter;
+                        firstCal = couter;
                         break;
                     }else{
-                        firstCal = (int)couter;
+                        firstCal = couter;
                     }
                 }
             index1 = index1 - temp;
@@ -638,19 +638,19 @@ public class MapController : MonoBehaviour
      /// packed toward its outer edge. (ROWs-2)/2 = 4 divides the 8 interior rows evenly.
      /// </summary>
      void applyTwoForceYOut(Vector2 index1){
-        if(index1.y <=  (float)((ROWs-2)/2)){
+        if(index1.y <=  (ROWs-2)/2){
             int firstCal = 0;
             Vector2 temp = Vector2.down;
             if(logic[(int)index1.x,(int)index1.y] == false){
-                while(index1.y <= (float)((ROWs-2)/2)){
+                while(index1.y <= (ROWs-2)/2){
                     if(firstCal == (ROWs-2)/2) break;
                     for(int couter = (int)(index1-temp).y ; couter <= (ROWs-2)/2 ;couter++  ){   ///Từ couter đến hàng gần cuối
                         if(logic[(int)index1.x,couter]==true){
                             changeGameObject(index1 , new Vector2(index1.x,couter));
-                            firstCal = (int)couter;
+                            firstCal = couter;
                             break;
                         }else{
-                            firstCal = (int)couter;
+                            firstCal = couter;
                         }
                     }
                     index1 = index1 - temp;
@@ -668,10 +668,10 @@ public class MapController : MonoBehaviour
                     for(int couter = (int)(index1-temp).y ; couter >= (ROWs-2)/2 + 1 ;couter-- ){   ///Từ couter đến hàng 5
                         if(logic[(int)index1.x,couter]==true){
                             changeGameObject(index1 , new Vector2(index1.x,couter));
-                            firstCal = (int)couter;
+                            firstCal = couter;
                             break;
                         }else{
-                            firstCal = (int)couter;
+                            firstCal = couter;
                         }
                     }
                     index1 = index1 - temp;
@@ -680,7 +680,7 @@ public class MapController : MonoBehaviour
         }
     }
      void applyTwoForceYIn(Vector2 index1){
-        if(index1.y <=  (float)((ROWs-2)/2)){
+        if(index1.y <=  (ROWs-2)/2){
             applyOneForceYUp(index1);
         }
         if(index1.y >= ((ROWs-2)/2 +1)){
@@ -692,19 +692,19 @@ public class MapController : MonoBehaviour
     /// 14. (COLs-2)/2 = 7.
     /// </summary>
     void applyTwoForceXOut(Vector2 index1){
-        if(index1.x <=  (float)((COLs-2)/2)){
+        if(index1.x <=  (COLs-2)/2){
             Vector2 temp = Vector2.left;
             int firstCal = 0;
             if(logic[(int)index1.x,(int)index1.y] == false){
-                while(index1.x <= (float)((COLs-2)/2)){
+                while(index1.x <= (COLs-2)/2){
                     if(firstCal == (COLs-2)/2) break;
                     for(int couter = (int)(index1-temp).x ; couter <= (COLs-2)/2 ;couter++  ){   ///Từ couter đến hàng gần cuối
                         if(logic[couter,(int)index1.y]==true){
                             changeGameObject(index1 , new Vector2(couter,index1.y));
-                            firstCal = (int)couter;
+                            firstCal = couter;
                             break;
                         }else{
-                            firstCal = (int)couter;
+                            firstCal = couter;
                         }
                     }
                     index1 = index1 - temp;
@@ -720,10 +720,10 @@ public class MapController : MonoBehaviour
                     for(int couter = (int)(index1-temp).x ; couter >= (COLs-2)/2 +1;couter-- ){
                         if(logic[couter,(int)index1.y]==true){
                             changeGameObject(index1 , new Vector2(couter,index1.y));
-                            firstCal = (int)couter;
+                            firstCal = couter;
                             break;
                         }else{
-                            firstCal = (int)couter;
+                            firstCal = couter;
                         }
                     }
                     index1 = index1 - temp;
@@ -732,7 +732,7 @@ public class MapController : MonoBehaviour
         }
     }
      void applyTwoForceXIn(Vector2 index1){
-        if(index1.x <=  (float)((COLs-2)/2)){
+        if(index1.x <=  (COLs-2)/2){
             applyOneForceXRight(index1);
         }
         if(index1.x >= ((COLs-2)/2 +1)){
@@ -752,8 +752,8 @@ public class MapController : MonoBehaviour
             // Clicking the same tile twice just clears the selection.
             if(item1!=item2){  //item2 khác ngoại lệ
 
-                Vector2 index1 = new Vector2((float)item1.GetComponent<TouchHandle>().x , (float)item1.GetComponent<TouchHandle>().y);////x,y item 1
-                Vector2 index2 = new Vector2((float)x,(float)y);   ///x,y item 2
+                Vector2 index1 = new Vector2(item1.GetComponent<TouchHandle>().x , item1.GetComponent<TouchHandle>().y);////x,y item 1
+                Vector2 index2 = new Vector2(x,y);   ///x,y item 2
                 // Both checks must pass before logic changes: the path search needs both endpoints
                 // still marked occupied.
                 if(compareNumber(index1,index2) && compareLogic(index1,index2)){  ///Cùng số, có 2 điều kiển xóa
@@ -906,7 +906,7 @@ public class MapController : MonoBehaviour
         int ctrlx2 = (int)(index2.x);
         int ctrly2 = (int)(index2.y);
 
-        Vector3 distance = new Vector3(((index1)-(index2)).x ,((index1)-(index2)).y , item[ctrlx1,ctrly1].transform.position.z); //X,Y cần di chuyển
+        Vector3 distance = new Vector3((index1-index2).x ,(index1-index2).y , item[ctrlx1,ctrly1].transform.position.z); //X,Y cần di chuyển
         item[ctrlx1,ctrly1].transform.position = item[ctrlx2,ctrly2].transform.position;
 
         float counter = 0f;
@@ -924,9 +924,7 @@ public class MapController : MonoBehaviour
         int ctrlx2 = (int)(index2.x);
         int ctrly2 = (int)(index2.y);
 
-        Vector3 temp = new Vector3();
-
-        temp = item[ctrlx1,ctrly1].transform.position;
+        Vector3 temp = item[ctrlx1,ctrly1].transform.position;
         item[ctrlx1,ctrly1].transform.position = item[ctrlx2,ctrly2].transform.position;
         item[ctrlx2,ctrly2].transform.position = temp;
     }
@@ -950,8 +948,7 @@ public class MapController : MonoBehaviour
         item[ctrlx1,ctrly1] = item[ctrlx2,ctrly2];
         item[ctrlx2,ctrly2] = ObjectTemp;
 
-        Vector3 temp = new Vector3();
-        temp = item[ctrlx1,ctrly1].transform.position;  ///Đổi vị trí
+        Vector3 temp = item[ctrlx1,ctrly1].transform.position;  ///Đổi vị trí
 
         item[ctrlx1,ctrly1].transform.position = item[ctrlx2,ctrly2].transform.position;
         item[ctrlx2,ctrly2].transform.position = temp;
@@ -1004,7 +1001,7 @@ public class MapController : MonoBehaviour
                     do{
                         ctrlx1 = Random.Range(1,COLs-1);
                         ctrly1 = Random.Range(1,ROWs-1);
-                    }while(logic[(int)ctrlx1,(int)ctrly1]==false || ctrlx1==j || ctrly1 ==i);
+                    }while(logic[ctrlx1,ctrly1]==false || ctrlx1==j || ctrly1 ==i);
                     /// Nếu random ra ô trống hoặc cùng cột/hàng với vật đang xét thì loop
                     
                     changeGameObject(new Vector2(j , i) , new Vector2(ctrlx1 , ctrly1));
@@ -1043,7 +1040,7 @@ public class MapController : MonoBehaviour
     public void createMap(){
         Vector3 baseVector = new Vector3(0,0,0);
 
-        float changePointVector = (float)2.6;
+        float changePointVector = 2.6f;
 
         int limitNumber=1;
         int counrerNumber=0;

@@ -10,17 +10,17 @@ public class bestScoreText : MonoBehaviour {
     void Start () {
         switch (levelNumber) {
             case 1:
-                // Concatenating with string.Empty turns the integer score into text.
-                gameObject.GetComponent<Text>().text = string.Empty + GlobalVariable.instance.level1BestScore;
+                // Concatenating with an empty string turns the integer score into text.
+                gameObject.GetComponent<Text>().text = "" + GlobalVariable.instance.level1BestScore;
                 break;
             case 2:
-                gameObject.GetComponent<Text>().text = string.Empty + GlobalVariable.instance.level2BestScore;
+                gameObject.GetComponent<Text>().text = "" + GlobalVariable.instance.level2BestScore;
                 break;
             case 3:
-                gameObject.GetComponent<Text>().text = string.Empty + GlobalVariable.instance.level3BestScore;
+                gameObject.GetComponent<Text>().text = "" + GlobalVariable.instance.level3BestScore;
                 break;
             case 4:
-                gameObject.GetComponent<Text>().text = string.Empty + GlobalVariable.instance.level4BestScore;
+                gameObject.GetComponent<Text>().text = "" + GlobalVariable.instance.level4BestScore;
                 break;
         }
 	}
