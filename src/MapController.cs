@@ -553,20 +553,20 @@ public class MapController : MonoBehaviour
     /// </summary>
     void applyOneForceYUp(Vector2 index1){
         Vector2 temp = Vector2.up;
-        int firstCal = 0;
+        int lastChecked = 0;
 
         if(logic[(int)index1.x,(int)index1.y] == false){
             while(index1.y >= 1){
-                // firstCal holds the last row checked. Reaching row 1 means no tile is left behind
-                // the hole, so the loop stops.
-                if(firstCal == 1) break;
-                for(int couter = (int)(index1-temp).y ; couter >= 1 ;couter--  ){   ///Từ couter đến hàng cuối đếm ngược
-                    if(logic[(int)index1.x,couter]==true){
-                        changeGameObject(index1 , new Vector2(index1.x,couter));
-                        firstCal = couter;
+                // Reaching row 1 as the last row checked means no tile is left behind the hole, so
+                // the loop stops.
+                if(lastChecked == 1) break;
+                for(int counter = (int)(index1-temp).y ; counter >= 1 ;counter--  ){   ///Từ counter đến hàng cuối đếm ngược
+                    if(logic[(int)index1.x,counter]==true){
+                        changeGameObject(index1 , new Vector2(index1.x,counter));
+                        lastChecked = counter;
                         break;
                     }else{
-                        firstCal = couter;
+                        lastChecked = counter;
                     }
                 }
             index1 = index1 - temp;
@@ -575,18 +575,18 @@ public class MapController : MonoBehaviour
     }
       void applyOneForceYDown(Vector2 index1){
         Vector2 temp = Vector2.down;
-        int firstCal = 0;
+        int lastChecked = 0;
 
         if(logic[(int)index1.x,(int)index1.y] == false){
             while(index1.y <= (ROWs-2)){
-                if(firstCal == (ROWs-2)) break;
-                for(int couter = (int)(index1-temp).y ; couter <= (ROWs-2) ;couter++  ){   ///Từ couter đến hàng cuối
-                    if(logic[(int)index1.x,couter]==true){
-                        changeGameObject(index1 , new Vector2(index1.x,couter));
-                        firstCal = couter;
+                if(lastChecked == (ROWs-2)) break;
+                for(int counter = (int)(index1-temp).y ; counter <= (ROWs-2) ;counter++  ){   ///Từ counter đến hàng cuối
+                    if(logic[(int)index1.x,counter]==true){
+                        changeGameObject(index1 , new Vector2(index1.x,counter));
+                        lastChecked = counter;
                         break;
                     }else{
-                        firstCal = couter;
+                        lastChecked = counter;
                     }
                 }
             index1 = index1 - temp;
@@ -595,18 +595,18 @@ public class MapController : MonoBehaviour
     }
      void applyOneForceXRight(Vector2 index1){
         Vector2 temp = Vector2.right;
-        int firstCal = 0;
+        int lastChecked = 0;
 
         if(logic[(int)index1.x,(int)index1.y] == false){
             while(index1.x >=1){
-                if(firstCal == 1) break;
-                for(int couter = (int)(index1-temp).x ; couter >= 1 ;couter--  ){   ///Từ couter đến hàng đầu
-                    if(logic[couter,(int)index1.y]==true){
-                        changeGameObject(index1 , new Vector2(couter,index1.y));
-                        firstCal = couter;
+                if(lastChecked == 1) break;
+                for(int counter = (int)(index1-temp).x ; counter >= 1 ;counter--  ){   ///Từ counter đến hàng đầu
+                    if(logic[counter,(int)index1.y]==true){
+                        changeGameObject(index1 , new Vector2(counter,index1.y));
+                        lastChecked = counter;
                         break;
                     }else{
-                        firstCal = couter;
+                        lastChecked = counter;
                     }
                 }
             index1 = index1 - temp;
@@ -615,18 +615,18 @@ public class MapController : MonoBehaviour
     }
     void applyOneForceXLeft(Vector2 index1){
         Vector2 temp = Vector2.left;
-        int firstCal = 0;
+        int lastChecked = 0;
 
         if(logic[(int)index1.x,(int)index1.y] == false){
             while(index1.x <= (COLs-2)){
-                if(firstCal == (COLs-2)) break;
-                for(int couter = (int)(index1-temp).x ; couter <= (COLs-2) ;couter++  ){   ///Từ couter đến hàng cuối
-                    if(logic[couter,(int)index1.y]==true){
-                        changeGameObject(index1 , new Vector2(couter,index1.y));
-                        firstCal = couter;
+                if(lastChecked == (COLs-2)) break;
+                for(int counter = (int)(index1-temp).x ; counter <= (COLs-2) ;counter++  ){   ///Từ counter đến hàng cuối
+                    if(logic[counter,(int)index1.y]==true){
+                        changeGameObject(index1 , new Vector2(counter,index1.y));
+                        lastChecked = counter;
                         break;
                     }else{
-                        firstCal = couter;
+                        lastChecked = counter;
                     }
                 }
             index1 = index1 - temp;
@@ -639,18 +639,18 @@ public class MapController : MonoBehaviour
      /// </summary>
      void applyTwoForceYOut(Vector2 index1){
         if(index1.y <=  (ROWs-2)/2){
-            int firstCal = 0;
+            int lastChecked = 0;
             Vector2 temp = Vector2.down;
             if(logic[(int)index1.x,(int)index1.y] == false){
                 while(index1.y <= (ROWs-2)/2){
-                    if(firstCal == (ROWs-2)/2) break;
-                    for(int couter = (int)(index1-temp).y ; couter <= (ROWs-2)/2 ;couter++  ){   ///Từ couter đến hàng gần cuối
-                        if(logic[(int)index1.x,couter]==true){
-                            changeGameObject(index1 , new Vector2(index1.x,couter));
-                            firstCal = couter;
+                    if(lastChecked == (ROWs-2)/2) break;
+                    for(int counter = (int)(index1-temp).y ; counter <= (ROWs-2)/2 ;counter++  ){   ///Từ counter đến hàng gần cuối
+                        if(logic[(int)index1.x,counter]==true){
+                            changeGameObject(index1 , new Vector2(index1.x,counter));
+                            lastChecked = counter;
                             break;
                         }else{
-                            firstCal = couter;
+                            lastChecked = counter;
                         }
                     }
                     index1 = index1 - temp;
@@ -660,18 +660,18 @@ public class MapController : MonoBehaviour
         // Tested after the first block, which may have moved index1 into the other half. In that
         // case the second block also runs on the new hole position.
         if(index1.y >= ((ROWs-2)/2 +1)){
-            int firstCal = 0;
+            int lastChecked = 0;
             Vector2 temp = Vector2.up;
             if(logic[(int)index1.x,(int)index1.y] == false){
                 while(index1.y >= (ROWs-2)/2 +1){
-                    if(firstCal == (ROWs-2)/2 +1) break;
-                    for(int couter = (int)(index1-temp).y ; couter >= (ROWs-2)/2 + 1 ;couter-- ){   ///Từ couter đến hàng 5
-                        if(logic[(int)index1.x,couter]==true){
-                            changeGameObject(index1 , new Vector2(index1.x,couter));
-                            firstCal = couter;
+                    if(lastChecked == (ROWs-2)/2 +1) break;
+                    for(int counter = (int)(index1-temp).y ; counter >= (ROWs-2)/2 + 1 ;counter-- ){   ///Từ counter đến hàng 5
+                        if(logic[(int)index1.x,counter]==true){
+                            changeGameObject(index1 , new Vector2(index1.x,counter));
+                            lastChecked = counter;
                             break;
                         }else{
-                            firstCal = couter;
+                            lastChecked = counter;
                         }
                     }
                     index1 = index1 - temp;
@@ -694,17 +694,17 @@ public class MapController : MonoBehaviour
     void applyTwoForceXOut(Vector2 index1){
         if(index1.x <=  (COLs-2)/2){
             Vector2 temp = Vector2.left;
-            int firstCal = 0;
+            int lastChecked = 0;
             if(logic[(int)index1.x,(int)index1.y] == false){
                 while(index1.x <= (COLs-2)/2){
-                    if(firstCal == (COLs-2)/2) break;
-                    for(int couter = (int)(index1-temp).x ; couter <= (COLs-2)/2 ;couter++  ){   ///Từ couter đến hàng gần cuối
-                        if(logic[couter,(int)index1.y]==true){
-                            changeGameObject(index1 , new Vector2(couter,index1.y));
-                            firstCal = couter;
+                    if(lastChecked == (COLs-2)/2) break;
+                    for(int counter = (int)(index1-temp).x ; counter <= (COLs-2)/2 ;counter++  ){   ///Từ counter đến hàng gần cuối
+                        if(logic[counter,(int)index1.y]==true){
+                            changeGameObject(index1 , new Vector2(counter,index1.y));
+                            lastChecked = counter;
                             break;
                         }else{
-                            firstCal = couter;
+                            lastChecked = counter;
                         }
                     }
                     index1 = index1 - temp;
@@ -713,17 +713,17 @@ public class MapController : MonoBehaviour
         }
         if(index1.x >= ((COLs-2)/2 +1) ){
             Vector2 temp = Vector2.right;
-            int firstCal = 0;
+            int lastChecked = 0;
             if(logic[(int)index1.x,(int)index1.y] == false){
                  while(index1.x >= (COLs-2)/2 +1){
-                    if(firstCal == (COLs-2)/2 +1) break;
-                    for(int couter = (int)(index1-temp).x ; couter >= (COLs-2)/2 +1;couter-- ){
-                        if(logic[couter,(int)index1.y]==true){
-                            changeGameObject(index1 , new Vector2(couter,index1.y));
-                            firstCal = couter;
+                    if(lastChecked == (COLs-2)/2 +1) break;
+                    for(int counter = (int)(index1-temp).x ; counter >= (COLs-2)/2 +1;counter-- ){
+                        if(logic[counter,(int)index1.y]==true){
+                            changeGameObject(index1 , new Vector2(counter,index1.y));
+                            lastChecked = counter;
                             break;
                         }else{
-                            firstCal = couter;
+                            lastChecked = counter;
                         }
                     }
                     index1 = index1 - temp;
@@ -918,7 +918,7 @@ public class MapController : MonoBehaviour
             yield return 0;
         }       
     }
-    void instanlyChangePos(Vector2 index1 , Vector2 index2){ ///Đổi vị trí trực tếp
+    void instantlyChangePos(Vector2 index1 , Vector2 index2){ ///Đổi vị trí trực tếp
         int ctrlx1 = (int)(index1.x);   
         int ctrly1 = (int)(index1.y);
         int ctrlx2 = (int)(index2.x);
@@ -1042,8 +1042,8 @@ public class MapController : MonoBehaviour
 
         float changePointVector = 2.6f;
 
-        int limitNumber=1;
-        int counrerNumber=0;
+        int tileNumber=1;
+        int cellsWithNumber=0;
 
         for(int i = 0 ; i<28 ; i++){
             typePos[i] = new Vector2[4];
@@ -1064,14 +1064,14 @@ public class MapController : MonoBehaviour
 
                     // Each tile number is given to four interior cells in turn: 14*8 = 112 cells
                     // give numbers 1..28, matching the 28 rows of typePos.
-                    if(counrerNumber!=4){ ///Giới hạn 4 lần lặp
-                        counrerNumber++;
+                    if(cellsWithNumber!=4){ ///Giới hạn 4 lần lặp
+                        cellsWithNumber++;
                     }else{
-                        counrerNumber = 1;
-                        limitNumber++;
+                        cellsWithNumber = 1;
+                        tileNumber++;
                     }
                     logic[j,i] = true;
-                    imageNumber[j,i] = limitNumber; 
+                    imageNumber[j,i] = tileNumber; 
                     item[j,i] =(GameObject)Instantiate(Prefab); ///Tạo GameObject
                     item[j,i].GetComponent<TouchHandle>().x = j;
                     item[j,i].GetComponent<TouchHandle>().y = i;    
